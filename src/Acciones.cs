@@ -15,7 +15,7 @@ public abstract class Actions : MonoBehaviour
 /// already a complete entry. "T" is the current culture's long time pattern.
 /// </summary>
 [System.Serializable]
-public class GameData
+public partial class GameData
 {
     public string fecha;
     public string evento;

@@ -32,7 +32,7 @@ public class Controlador_SilabasCorrectas : MonoBehaviour
     public bool actividadIndividual;
 
     private SilabaJSON silabaJSON;
-    private Palabra[] palabrasAleatorias;
+    private SilabaJSON.Palabra[] palabrasAleatorias;
     private int posicion;
 
     // Start is called before the first frame update

@@ -1,7 +1,5 @@
 using UnityEngine;
 using TMPro;
-using Whisper;
-using Whisper.Utils;
 using UnityEngine.Windows.Speech;
 using System.Collections;
 

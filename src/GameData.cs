@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-[System.Serializable]
-public class GameData
+public partial class GameData
 {
     /// <summary>
     /// The constructor leaves this null, so callers must create it before adding scores.
     /// </summary>
     public Dictionary<string,int> studentScores;
     public int currentScene;
-    public GameData()
-    {
-
-    }
 }

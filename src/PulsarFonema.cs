@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.SceneManagement;
-using Whisper;
-using Whisper.Utils;
 using UnityEngine.Windows.Speech;
 using System.Collections.Generic;
 

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class SilabaJSON : MonoBehaviour
+{
 /// <summary>
 /// These classes mirror listaSilabas; field names must equal the JSON keys.
 /// </summary>
@@ -33,9 +35,6 @@ public class Root
     public List<Fonema> opciones;
 }
 
-
-public class SilabaJSON : MonoBehaviour
-{
     public Root data;
 
     /// <summary>
