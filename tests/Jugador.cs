@@ -85,3 +85,17 @@ public sealed class Jugador : IDisposable
         try { Directory.Delete(Carpeta, true); } catch (IOException) { }
     }
 }
+
+public static class Partida
+{
+    // Inicio, "Actividades", "ActividadN": one activity with the words drawn on Inicio.
+    public static Jugador Actividad(int n)
+    {
+        var jugador = new Jugador("Inicio");
+        jugador.Enviar("click Actividades");
+        jugador.Enviar("click Actividad" + n);
+        return jugador;
+    }
+
+    public static string Escena(string pantalla) => pantalla.Split('\n')[0];
+}
