@@ -65,7 +65,7 @@ public class Controlador_SilabasCorrectas : MonoBehaviour
 
         //Obtenemos el tamaño de la lista de palabras
         posicionTotal = listaSilabasCorrectas.Count;
-        imagenSliderHijo.GetComponentInChildren<TextMeshProUGUI>().text = 1 + "/" + posicionTotal;
+        imagenSliderHijo.GetComponentInChildren<TextMeshProUGUI>().text = (posicion + 1) + "/" + posicionTotal;
 
         //Destruimos los paneles si se crearon
         if (silabasInstancias != null)
