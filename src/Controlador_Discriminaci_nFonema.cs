@@ -239,14 +239,9 @@ public class Controlador_DiscriminaciónFonema : MonoBehaviour
             imagesDisplay.GetComponent<BoxCollider2D>().enabled = false;
         }
 
-        // Skipping marks every word in both lists as failed, even ones the child already placed
-        // correctly.
+        // Skipping marks every word shown as failed, even ones the child already placed correctly.
+        // FlujoPrincipal has already added the incorrect words to listaFonemaCorrectas.
         foreach (Palabra i in listaFonemaCorrectas)
-        {
-            palabrasFalladas.Add(i.nombre);
-        }
-
-        foreach (Palabra i in listaFonemaIncorrectas)
         {
             palabrasFalladas.Add(i.nombre);
         }
