@@ -20,12 +20,6 @@ public static class SavWav
 
     public static bool Save(string ruta, AudioClip clip)
     {
-        if (clip == null)
-        {
-            Debug.LogWarning("No hay audio que guardar: " + ruta);
-            return false;
-        }
-
         // Crea la carpeta si no existe
         string carpeta = Path.GetDirectoryName(ruta);
         if (!string.IsNullOrEmpty(carpeta))

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
@@ -18,7 +17,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
 
         // The sprite's size at 100 pixels a unit, times the scale.
         public override Bounds bounds

@@ -53,7 +53,6 @@ namespace UnityEngine
         }
 
         public static bool QuitRequested => Application.quitRequested;
-        public static string ActiveScene => activeScene;
 
         // Runs one frame; true when it ended by loading a scene.
         public static bool Step()
@@ -147,7 +146,6 @@ namespace UnityEngine
                     case TMP_Text t when t.enabled: sb.Append(" \"" + t.text.Replace("\n", " / ") + "\""); break;
                     case Text t when t.enabled: sb.Append(" \"" + t.text.Replace("\n", " / ") + "\""); break;
                     case SpriteRenderer r when r.sprite != null: sb.Append(" sprite " + SpriteName(r.sprite)); break;
-                    case Image i when i.sprite != null: sb.Append(" sprite " + SpriteName(i.sprite)); break;
                     case RawImage w when w.texture != null: sb.Append(" texture " + w.texture.name); break;
                     case Animator n when n.TrueParameters.Any(): sb.Append(" [" + string.Join(", ", n.TrueParameters) + "]"); break;
                     case Button b when !b.interactable || !b.enabled: sb.Append(" button off"); break;
@@ -225,7 +223,7 @@ namespace UnityEngine
         }
 
         private static bool Serialized(FieldInfo f) =>
-            !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
+            !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
 
         internal static void Added(Component c)
         {
@@ -445,8 +443,6 @@ namespace UnityEngine
             if (!co.done) coroutines.Add(co);
             return co;
         }
-
-        internal static void StopCoroutines(MonoBehaviour owner) => coroutines.RemoveAll(c => c.owner == owner);
 
         private static void Advance(Coroutine co)
         {

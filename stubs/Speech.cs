@@ -39,7 +39,6 @@ namespace UnityEngine.Windows.Speech
     {
         private readonly string[] keywords;
         public KeywordRecognizer(string[] keywords) { this.keywords = keywords.ToArray(); }
-        public IEnumerable<string> Keywords => keywords;
         internal override bool Knows(string phrase) => keywords.Contains(phrase);
     }
 

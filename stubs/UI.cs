@@ -12,7 +12,6 @@ namespace UnityEngine.Events
     {
         internal List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray()) call();
@@ -27,10 +26,7 @@ namespace UnityEngine.UI
         public Color color { get; set; } = Color.white;
     }
 
-    public class Image : Graphic
-    {
-        public Sprite sprite { get; set; }
-    }
+    public class Image : Graphic { }
 
     public class RawImage : Graphic
     {
