@@ -14,14 +14,8 @@ public static partial class Escenas
         GameObject inventario = Objeto("Inventario");
         GameObject menu = Objeto("MenuPausa");
         menu.AddComponent<TextMeshPro>().text = "Pausa";
-        GameObject pausa = Objeto("Pausa", inventario);
-        pausa.AddComponent<BoxCollider2D>();
-        pausa.AddComponent<Animator>();
-        Poner<Pausa>(pausa, "menuPausa", Host.Prefab(menu));
-        GameObject salir = Objeto("Salir", inventario);
-        salir.AddComponent<BoxCollider2D>();
-        salir.AddComponent<Animator>();
-        salir.AddComponent<Salir>();
+        Boton<Pausa>("Pausa", inventario, "menuPausa", Host.Prefab(menu));
+        Boton<Salir>("Salir", inventario);
         return Host.Prefab(inventario);
     }
 
@@ -54,14 +48,8 @@ public static partial class Escenas
     {
         GameObject panel = Objeto("PanelGrabacion");
         Objeto("Panel", panel).AddComponent<SpriteRenderer>().sprite = Dibujo("panelGrabacion");
-        GameObject micro = Objeto("Micro", panel);
-        micro.AddComponent<Animator>();
-        micro.AddComponent<BoxCollider2D>();
-        micro.AddComponent<Micro>();
-        GameObject altavoz = Inactivo(Objeto("Altavoz", panel));
-        altavoz.AddComponent<Animator>();
-        altavoz.AddComponent<BoxCollider2D>();
-        altavoz.AddComponent<Altavoz>();
+        Boton<Micro>("Micro", panel);
+        Inactivo(Boton<Altavoz>("Altavoz", panel));
         Texto("Texto", Objeto("Canvas", panel), Frase).gameObject.SetActive(false);
         return Host.Prefab(panel);
     }
@@ -80,14 +68,8 @@ public static partial class Escenas
         GameObject panel = Objeto("Panel", opcion);
         panel.AddComponent<Animator>();
         panel.AddComponent<Animaciones>();
-        foreach (string parte in new[] { "Altavoz", "Boton" })
-        {
-            GameObject go = Objeto(parte, opcion);
-            go.AddComponent<Animator>();
-            go.AddComponent<BoxCollider2D>();
-            go.AddComponent(parte == "Altavoz" ? typeof(Altavoz) : typeof(Boton));
-            Poner<ManoCursor>(go, "cursorTexture", Textura("mano", 32));
-        }
+        Poner<ManoCursor>(Boton<Altavoz>("Altavoz", opcion), "cursorTexture", Textura("mano", 32));
+        Poner<ManoCursor>(Boton<Boton>("Boton", opcion), "cursorTexture", Textura("mano", 32));
         return Host.Prefab(opcion);
     }
 
@@ -104,15 +86,13 @@ public static partial class Escenas
         PersonajeHablando hablando = Poner<PersonajeHablando>(narrador, "audio", Audio(narrador, "introduccion", 2),
             "interactable", interactable, "locutor", locutor, "nombreAnimacion", "PersonajeHablando");
 
-        GameObject monedero = Objeto("Monedero");
-        monedero.AddComponent<Animator>();
-        monedero.AddComponent<BoxCollider2D>();
+        GameObject monedero = Boton<Monedero>("Monedero", null);
         GameObject monedas = Inactivo(Objeto("Monedas"));
         monedas.AddComponent<SpriteRenderer>().sprite = Dibujo("monedas");
         GameObject lupa = Inactivo(Objeto("Lupa"));
         lupa.AddComponent<Animator>();
         GestionMonedero gestionMonedero = Poner<GestionMonedero>(Objeto("GestionMonedero"), "interactable", interactable,
-            "monedero", monedero.AddComponent<Monedero>(), "monedas", monedas, "lupa", lupa);
+            "monedero", monedero.GetComponent<Monedero>(), "monedas", monedas, "lupa", lupa);
         GestionLupa gestionLupa = Poner<GestionLupa>(Objeto("GestionLupa"), "interactable", interactable, "lupa", lupa.AddComponent<Animaciones>());
 
         GameObject produccion = Objeto("DinamicaProduccion");
@@ -145,14 +125,12 @@ public static partial class Escenas
         GameObject d32 = Objeto("Dinamica3_2");
         GameObject panelTexto = Inactivo(Objeto("PanelGrabacionTexto"));
         Texto("Texto", panelTexto, "la tortuga toma te");
-        GameObject altavoz = Objeto("Altavoz", panelTexto);
-        altavoz.AddComponent<Animator>();
-        altavoz.AddComponent<BoxCollider2D>();
+        GameObject altavoz = Boton<Altavoz>("Altavoz", panelTexto);
         Dinamica3_2 dinamica32 = Poner<Dinamica3_2>(d32, "interactable", interactable,
             "audioIntro", Audio(d32, "intro3_2", 2), "audioAyuda", Audio(d32, "ayuda3_2", 1),
             "audioFallo1", Audio(d32, "fallo3_2", 1), "audioFallo1_1", Audio(d32, "fallo3_2_1", 1),
             "altavoz1", Audio(d32, "frase3_2", 1), "locutor", locutor, "panelGrabacionTexto", panelTexto,
-            "altavoz", altavoz.AddComponent<Altavoz>());
+            "altavoz", altavoz.GetComponent<Altavoz>());
 
         Final final = Poner<Final>(Objeto("Final"), "interactable", interactable, "tiempoTransicion", 1f, "siguienteEscena", "Titulo");
         Campo(interactable, "actions", new Actions[] { hablando, gestionMonedero, gestionLupa, dinamicaProduccion, dinamicaComprension, dinamica32, final });

@@ -43,7 +43,7 @@ public class SeleccionCorrectaTests
         string pantalla = jugador.Mirar();
         jugador.Enviar("click Imagen" + Posicion(pantalla, Texto(pantalla, "Palabra")));
         pantalla = jugador.Mirar();
-        var restantes = Enumerable.Range(1, 6).Select(k => Linea(pantalla, "Imagen" + k).Split(' ')[2])
+        var restantes = Enumerable.Range(1, 6).Select(k => Dibujo(pantalla, k))
             .ToHashSet();
 
         jugador.Enviar("click BotonSkip");
@@ -113,10 +113,8 @@ public class SilabasCorrectasTests
 
 public class ParesMinimosTests
 {
-    private static string Palabra(string pantalla, int n) => Linea(pantalla, "Imagen" + n).Split(' ')[2];
-
     // The word of the pair that holds the phoneme (p): 1 for the left picture, 2 for the right.
-    private static int Correcta(string pantalla) => Palabra(pantalla, 1).StartsWith("p") ? 1 : 2;
+    private static int Correcta(string pantalla) => Dibujo(pantalla, 1).StartsWith("p") ? 1 : 2;
 
     [Fact]
     public void MarcarLaPalabraConElFonemaAciertaYLosFallosDanAyudas()
@@ -131,15 +129,15 @@ public class ParesMinimosTests
         Assert.Contains("audio: error", salida);
         Assert.Contains("sprite botonFallo", Linea(pantalla, "BotonMarcado" + mal));
         Assert.Equal("Selección incorrecta", Texto(pantalla, "TextoFallo"));
-        Assert.Equal(Palabra(pantalla, 1), Texto(pantalla, "TextoPalabra1"));
+        Assert.Equal(Dibujo(pantalla, 1), Texto(pantalla, "TextoPalabra1"));
         Assert.DoesNotContain("BotonAudio1", pantalla);
 
         jugador.Enviar("click BotonComprobar");
         pantalla = jugador.Mirar();
         Assert.Equal("2/3", Texto(pantalla, "Contador"));
         jugador.Enviar("click BotonMarcado" + (3 - Correcta(pantalla)));
-        Assert.Contains("audio: " + Palabra(pantalla, 1), jugador.Enviar("click BotonAudio1"));
-        Assert.Contains("audio: " + Palabra(pantalla, 2), jugador.Enviar("click BotonAudio2"));
+        Assert.Contains("audio: " + Dibujo(pantalla, 1), jugador.Enviar("click BotonAudio1"));
+        Assert.Contains("audio: " + Dibujo(pantalla, 2), jugador.Enviar("click BotonAudio2"));
 
         jugador.Enviar("click BotonComprobar");
         pantalla = jugador.Mirar();
@@ -158,7 +156,7 @@ public class ParesMinimosTests
     {
         using var jugador = Actividad(6);
         string pantalla = jugador.Mirar();
-        string correcta = Palabra(pantalla, Correcta(pantalla));
+        string correcta = Dibujo(pantalla, Correcta(pantalla));
 
         jugador.Enviar("click BotonSkip");
 

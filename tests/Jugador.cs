@@ -71,6 +71,9 @@ public sealed class Jugador : IDisposable
     public static string Texto(string pantalla, string objeto) =>
         Regex.Match(pantalla, "^ *" + Regex.Escape(objeto) + " \"([^\"]*)\"", RegexOptions.Multiline).Groups[1].Value;
 
+    // The picture shown on "ImagenN" in a look.
+    public static string Dibujo(string pantalla, int n) => Linea(pantalla, "Imagen" + n).Split(' ')[2];
+
     // The line of an object in a look.
     public static string Linea(string pantalla, string objeto, int n = 1) =>
         Regex.Matches(pantalla, "^ *" + Regex.Escape(objeto) + "( .*)?$", RegexOptions.Multiline).Skip(n - 1).First().Value.Trim();

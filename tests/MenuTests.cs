@@ -1,10 +1,9 @@
 using System.Text.RegularExpressions;
 using Xunit;
+using static Partida;
 
 public class MenuTests
 {
-    private static string Escena(string pantalla) => pantalla.Split('\n')[0];
-
     [Fact]
     public void ElTituloLatePulsandoseYAbreInicio()
     {

@@ -4,8 +4,6 @@ using static Partida;
 
 public class DiscriminacionFonemaTests
 {
-    private static string Palabra(string pantalla, int n) => Linea(pantalla, "Imagen" + n).Split(' ')[2];
-
     private static string Caja(string palabra, bool bien) => palabra.Contains('p') == bien ? "Caja1" : "Caja2";
 
     [Fact]
@@ -14,7 +12,7 @@ public class DiscriminacionFonemaTests
         using var jugador = Actividad(3);
         string pantalla = jugador.Mirar();
         Assert.Equal("p", Texto(pantalla, "TextoFonema"));
-        string[] palabras = Enumerable.Range(1, 4).Select(n => Palabra(pantalla, n)).ToArray();
+        string[] palabras = Enumerable.Range(1, 4).Select(n => Dibujo(pantalla, n)).ToArray();
         Assert.Equal(2, palabras.Count(p => p.Contains('p')));
         Assert.DoesNotContain("TextoPalabra1", pantalla);
 
@@ -46,7 +44,7 @@ public class DiscriminacionFonemaTests
     {
         using var jugador = Actividad(3);
         string pantalla = jugador.Mirar();
-        string[] palabras = Enumerable.Range(1, 4).Select(n => Palabra(pantalla, n)).OrderBy(p => p).ToArray();
+        string[] palabras = Enumerable.Range(1, 4).Select(n => Dibujo(pantalla, n)).OrderBy(p => p).ToArray();
 
         jugador.Enviar("click BotonSkip");
 
@@ -59,14 +57,12 @@ public class DiscriminacionFonemaTests
 
 public class ParejasTests
 {
-    private static string Palabra(string pantalla, int n) => Linea(pantalla, "Imagen" + n).Split(' ')[2];
-
     [Fact]
     public void EncontrarLasParejasYDecirLasTerminaLaActividad()
     {
         using var jugador = Actividad(4);
         string pantalla = jugador.Mirar();
-        string[] cartas = Enumerable.Range(1, 8).Select(n => Palabra(pantalla, n)).ToArray();
+        string[] cartas = Enumerable.Range(1, 8).Select(n => Dibujo(pantalla, n)).ToArray();
         Assert.All(cartas.GroupBy(c => c), g => Assert.Equal(2, g.Count()));
         Assert.Equal(4, cartas.Distinct().Count());
         jugador.Enviar("wait 2");

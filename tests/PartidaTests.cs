@@ -11,8 +11,6 @@ public class PartidaTests
         "5ActividadSilabasCorrectas", "6ActividadParesMinimos",
     };
 
-    private static string Sprite(string pantalla, int n) => Linea(pantalla, "Imagen" + n).Split(' ')[2];
-
     // Skips every word of the activity shown; returns the words it showed and those it failed.
     private static (List<string> vistas, List<string> falladas) SaltarTodo(Jugador jugador, string escena)
     {
@@ -31,17 +29,17 @@ public class PartidaTests
                 vistas.AddRange(falladas);
                 break;
             case "2SeleccionCorrecta":
-                vistas.AddRange(Enumerable.Range(1, 6).Select(n => Sprite(pantalla, n)));
+                vistas.AddRange(Enumerable.Range(1, 6).Select(n => Dibujo(pantalla, n)));
                 falladas.AddRange(vistas);
                 jugador.Enviar("click BotonSkip");
                 break;
             case "3ActividadDiscriminacionFonema":
-                vistas.AddRange(Enumerable.Range(1, 4).Select(n => Sprite(pantalla, n)));
+                vistas.AddRange(Enumerable.Range(1, 4).Select(n => Dibujo(pantalla, n)));
                 falladas.AddRange(vistas);
                 jugador.Enviar("click BotonSkip");
                 break;
             case "4ActividadParejas":
-                string[] cartas = Enumerable.Range(1, 8).Select(n => Sprite(pantalla, n)).ToArray();
+                string[] cartas = Enumerable.Range(1, 8).Select(n => Dibujo(pantalla, n)).ToArray();
                 jugador.Enviar("wait 2");
                 foreach (string palabra in cartas.Distinct())
                 {
@@ -64,7 +62,7 @@ public class PartidaTests
                 for (int i = 0; i < 3; i++)
                 {
                     pantalla = jugador.Mirar();
-                    falladas.Add(Sprite(pantalla, 1).StartsWith("p") ? Sprite(pantalla, 1) : Sprite(pantalla, 2));
+                    falladas.Add(Dibujo(pantalla, 1).StartsWith("p") ? Dibujo(pantalla, 1) : Dibujo(pantalla, 2));
                     jugador.Enviar("click BotonSkip");
                 }
                 return (vistas, falladas);
