@@ -313,5 +313,10 @@ public class ControladorImagenes1 : MonoBehaviour
     
     }
 
+    void OnDisable()
+    {
+        ReconocedorKeywords.PalabraAcertada -= metodo1;
+    }
+
 
 }

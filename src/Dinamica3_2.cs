@@ -97,6 +97,7 @@ public class Dinamica3_2 : Actions
             // After the second failure audio the speaker gets altavoz1, so the learner can hear
             // the phrase again before retrying.
             altavoz.setAudio(altavoz1); // Se prepara el audio del altavoz
+            altavoz.setReproducir(true);
         }
 
 

@@ -374,9 +374,10 @@ public class DinamicaComprension : Actions
         // the frame.
         Destroy(opcion1);
         Destroy(opcion2);
-        // Lets the Interactable move on to its next action. The Update checks on the buttons will
-        // hit destroyed objects if this component keeps running.
+        // Lets the Interactable move on to its next action. Update stops here, since the buttons
+        // it checks are destroyed.
         interactable.setFlagSiguienteAccion(true);
+        enabled = false;
 
 
     }

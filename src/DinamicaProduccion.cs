@@ -187,6 +187,8 @@ public class DinamicaProduccion : Actions
 
             if (numRepeticiones == 0)
             {
+                // The exercise ends here, so key 1 is no longer taken.
+                flag = false;
 
                 if (mostrarRefuerzoNegativo)
                 {
@@ -332,6 +334,8 @@ public class DinamicaProduccion : Actions
 
     public void RefuerzoPositivo()
     {
+        // The exercise ends here, so key 2 is no longer taken.
+        flag2 = false;
         gAltavoz.SetActive(false);
         Destroy(panel);
         panelGrabacion.SetActive(false);

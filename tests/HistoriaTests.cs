@@ -113,10 +113,10 @@ public class HistoriaTests
 
         Assert.Contains("audio: introComprension", jugador.Enviar("wait 3.2") + jugador.Enviar("key 1") + jugador.Enviar("wait 4.1"));
         jugador.Enviar("wait 10.3");
-        Assert.Contains("audio: intro3_2", jugador.Enviar("click Boton 2"));
-        jugador.Enviar("wait 2.1");
-        jugador.Enviar("key 1");
-        jugador.Enviar("wait 1.1");
+        string salida = jugador.Enviar("click Boton 2");
+        Assert.Contains("audio: intro3_2", salida);
+        salida += jugador.Enviar("wait 2.1") + jugador.Enviar("key 1") + jugador.Enviar("wait 1.1");
+        Assert.DoesNotContain("exception", salida);
         Assert.Equal("scene Titulo", Escena(jugador.Mirar()));
     }
 
@@ -156,7 +156,10 @@ public class HistoriaTests
         jugador.Enviar("key 2");
 
         Assert.Contains("RefuerzoNegativo(Clone)", jugador.Mirar());
-        Assert.Equal(3, Eventos(Registro(jugador, "DinamicaProduccion")).Count(e => e == "Grabacion incorrecta"));
+        jugador.Enviar("key 1");
+        string[] eventos = Eventos(Registro(jugador, "DinamicaProduccion"));
+        Assert.Equal(3, eventos.Count(e => e == "Grabacion incorrecta"));
+        Assert.DoesNotContain("Grabacion correcta", eventos);
     }
 
     [Fact]
@@ -210,7 +213,11 @@ public class HistoriaTests
         string salida = jugador.Enviar("key 2") + jugador.Enviar("wait 2.1");
         Assert.Contains("audio: fallo3_2\n", salida);
         Assert.Contains("audio: fallo3_2_1", salida);
+        Assert.DoesNotContain("exception", salida);
         Assert.Equal("Locutor", Linea(jugador.Mirar(), "Locutor"));
+        Assert.Contains("audio: frase3_2", jugador.Enviar("click Altavoz"));
+        Assert.Equal(new[] { "Entrada en la dinamica comprension", "Boton correcto", "Click en el altavoz" },
+            Eventos(Registro(jugador, "DinamicaComprension")));
 
         jugador.Enviar("key 1");
 

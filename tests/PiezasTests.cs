@@ -32,6 +32,14 @@ public class PiezasTests
         Assert.Equal("BotonSkip collider off", Linea(pantalla, "BotonSkip"));
         jugador.Enviar("click BotonVolver");
         Assert.Equal("scene EleccionFonema", Escena(jugador.Mirar()));
+
+        jugador.Enviar("click BotonPrefijo(Clone)");
+        jugador.Enviar("click Actividades");
+        jugador.Enviar("click Actividad1");
+        string palabra = Texto(jugador.Mirar(), "NombreImagen");
+        jugador.Enviar("click BotonMicro");
+        Assert.DoesNotContain("exception", jugador.Enviar("say " + palabra));
+        Assert.Equal("Es correcto", Texto(jugador.Mirar(), "TextoAcertado"));
     }
 
     [Fact]
