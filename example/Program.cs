@@ -70,7 +70,7 @@ public static class Program
                 Avanzar(Math.Max(1, (int)Math.Round(double.Parse(resto, CultureInfo.InvariantCulture) / Time.FrameSeconds)));
                 break;
             case "pick":
-                TMP_Dropdown lista = Buscar(partes[1], 1)?.GetComponentInChildren<TMP_Dropdown>();
+                TMP_Dropdown lista = Buscar(partes[1], partes.Length > 3 ? int.Parse(partes[3]) : 1)?.GetComponentInChildren<TMP_Dropdown>();
                 if (lista != null) lista.value = int.Parse(partes[2]);
                 Avanzar(1);
                 break;

@@ -151,9 +151,11 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
+            bool received = false;
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-                if (!Host.Send(b, methodName))
-                    Debug.LogWarning("SendMessage " + methodName + " has no receiver on " + name);
+                received |= Host.Send(b, methodName);
+            if (!received)
+                Debug.LogWarning("SendMessage " + methodName + " has no receiver on " + name);
         }
 
         public static GameObject Find(string name)

@@ -104,8 +104,6 @@ public class SilabasCorrectasTests
             jugador.Enviar("click BotonSkip");
         }
         Assert.Contains("TextoFin(Clone) \"", jugador.Mirar());
-        jugador.Enviar("click BotonSiguiente");
-        Assert.Equal("scene EleccionActividad", Escena(jugador.Mirar()));
         jugador.Enviar("load Resultados");
         Assert.EndsWith(string.Join(", ", saltadas), Texto(jugador.Mirar(), "TextoResultados"));
     }

@@ -66,8 +66,10 @@ public class MenuTests
         jugador.Enviar("click Actividades");
         jugador.Enviar("click BotonFonema");
 
-        jugador.Enviar("click BotonPrefijo(Clone) 1");
+        jugador.Enviar("click BotonPrefijo(Clone) 2");
 
         Assert.Equal("scene EleccionActividad", Escena(jugador.Mirar()));
+        jugador.Enviar("click Actividad1");
+        Assert.Contains("t", Jugador.Texto(jugador.Mirar(), "NombreImagen"));
     }
 }

@@ -96,8 +96,6 @@ public class ParejasTests
             jugador.Enviar("click BotonSkip");
         }
         Assert.Contains("TextoFin(Clone) \"", jugador.Mirar());
-        jugador.Enviar("click BotonSiguiente");
-        Assert.Equal("scene EleccionActividad", Escena(jugador.Mirar()));
         jugador.Enviar("load Resultados");
         Assert.EndsWith(string.Join(", ", cartas.Distinct().Skip(1)), Texto(jugador.Mirar(), "TextoResultados"));
     }

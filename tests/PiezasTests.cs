@@ -46,6 +46,8 @@ public class PiezasTests
     public void ElBotonDeGrabarGrabaYAlSegundoClicReproduce()
     {
         using var jugador = new Jugador("Pruebas");
+        Assert.Equal("", jugador.Enviar("send BotonGrabar setGrabarTrue").Trim());
+        Assert.Equal("BotonGrabar [MicroPulsado]", Linea(jugador.Mirar(), "BotonGrabar"));
         Assert.DoesNotContain("audio:", jugador.Enviar("click BotonGrabar"));
         Assert.Contains("audio: Microfono", jugador.Enviar("click BotonGrabar"));
     }

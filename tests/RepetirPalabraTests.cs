@@ -146,22 +146,32 @@ public class RepetirPalabraTests
     public void LaRevisionListaLasGrabacionesDeCadaPalabraYLasReproduce()
     {
         using var jugador = Actividad(1);
-        string palabra = Texto(jugador.Mirar(), "NombreImagen");
+        string primera = Texto(jugador.Mirar(), "NombreImagen");
+        jugador.Enviar("click BotonMicro");
+        jugador.Enviar("click BotonMicro");
+        jugador.Enviar("click BotonSeguir");
+        string segunda = Texto(jugador.Mirar(), "NombreImagen");
         jugador.Enviar("click BotonMicro");
         jugador.Enviar("click BotonMicro");
         // Each recording is named by the second it ends in
         Thread.Sleep(1100);
         jugador.Enviar("click BotonMicro");
-        jugador.Enviar("say " + palabra);
+        jugador.Enviar("say " + segunda);
+        jugador.Enviar("click BotonAnterior");
+        jugador.Enviar("click BotonMicro");
+        jugador.Enviar("say " + primera);
         jugador.Enviar("load RevisionAudios");
 
         string pantalla = jugador.Mirar();
-        Assert.Equal(palabra, Texto(pantalla, "Texto"));
+        string palabra = Texto(pantalla, "Texto");
+        Assert.Contains(palabra, new[] { primera, segunda });
         Assert.Equal($"Desplegable options {palabra} 0|{palabra} 1 value 0", Linea(pantalla, "Desplegable"));
         Assert.Contains("audio: AudioClip", jugador.Enviar("click Boton"));
-        jugador.Enviar("pick BotonGrabaciones(Clone) 1");
-        Assert.EndsWith("value 1", Linea(jugador.Mirar(), "Desplegable"));
-        Assert.Contains("audio: AudioClip", jugador.Enviar("click Boton"));
+        jugador.Enviar("pick Desplegable 1 2");
+        pantalla = jugador.Mirar();
+        Assert.EndsWith("value 0", Linea(pantalla, "Desplegable"));
+        Assert.EndsWith("value 1", Linea(pantalla, "Desplegable", 2));
+        Assert.Contains("audio: AudioClip", jugador.Enviar("click Boton 2"));
 
         jugador.Enviar("click BotonVolver");
         Assert.Equal("scene Inicio", Escena(jugador.Mirar()));
