@@ -64,7 +64,8 @@ public class Altavoz : MonoBehaviour
             Escritor.Instance.save(d.getDiccionario("Click_Altavoz"), nombreDinamica);
 
             // Waits the clip's length in seconds, so setAudio must have given a source with a
-            // clip. WaitForSeconds uses scaled time.
+            // clip. WaitForSeconds uses scaled time. A wait from an earlier click is dropped.
+            StopAllCoroutines();
             StartCoroutine(EsperarGrabacion(audio.clip.length));
 
         }

@@ -173,9 +173,8 @@ public class ControladorGeneradorOpciones : MonoBehaviour
                 Debug.Log(par.Item1.nombre + " " +  par.Item2.nombre);
             }
 
-            // The game id names the recordings folder; hh is a 12-hour clock, so a morning and an
-            // evening game at the same time get the same id.
-            StringListManager.Instance.idPartida = System.DateTime.Now.ToString(("dd-MM-yyyy-hh-mm-ss"));
+            // The game id names the recordings folder, on the 24-hour clock.
+            StringListManager.Instance.idPartida = System.DateTime.Now.ToString(("dd-MM-yyyy-HH-mm-ss"));
             Debug.Log(StringListManager.Instance.idPartida);
 
             actividadOrden.AddRange(Reordenar());

@@ -107,7 +107,7 @@ public class ControladorImagenes : MonoBehaviour
         // with this array.
         imagenesAcertadas = new int[listaRepetirPalabra.Count];
 
-        if (PlayerPrefs.GetString("fonema") == null)
+        if (string.IsNullOrEmpty(PlayerPrefs.GetString("fonema")))
         {
             Debug.Log("No se ha elegido fonema");
             PlayerPrefs.SetString("fonema", "p");

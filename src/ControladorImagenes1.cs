@@ -100,11 +100,11 @@ public class ControladorImagenes1 : MonoBehaviour
             Debug.LogWarning("No hay audios asignadas en el array.");
         }
 
-        // imagenesAcertadas is created only when the two counts match. Every later access indexes
-        // it by the current picture.
+        // Every later access indexes imagenesAcertadas by the current picture.
         if (audiosList.Count != imagesList.Count)
         {
             Debug.LogWarning("El numero de audios e imagenes es distinto");
+            imagenesAcertadas = new bool[imagesList.Count];
         }
         else
         {
@@ -150,7 +150,7 @@ public class ControladorImagenes1 : MonoBehaviour
 
     public void ReproducirAudio()
     {
-        if (currentImageIndex >= 0 && currentImageIndex < imagesList.Count)
+        if (currentImageIndex >= 0 && currentImageIndex < audiosList.Count)
         {
             audioDisplay.clip = audiosList[currentImageIndex];
             audioDisplay.Play();

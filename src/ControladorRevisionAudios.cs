@@ -90,6 +90,8 @@ public class ControladorRevisionAudios : MonoBehaviour
     public void PlaySelectedAudio(TMP_Dropdown dropdown, string folderPath)
     {
         int selectedIndex = dropdown.value;
+        // Una carpeta sin grabaciones no tiene opciones
+        if (dropdown.options.Count == 0) return;
         string selectedOption = dropdown.options[selectedIndex].text;
 
         // Looks up by the visible text, so options must keep the exact labels built above.
@@ -106,6 +108,8 @@ public class ControladorRevisionAudios : MonoBehaviour
     {
         AudioClip audioClip = LoadWavFile(filePath);
 
+        // El clip anterior se creó aquí y ya no se usa
+        if (audioSource.clip != null) Destroy(audioSource.clip);
         audioSource.clip = audioClip;
         audioSource.Play();
     }
@@ -136,9 +140,8 @@ public class ControladorRevisionAudios : MonoBehaviour
             samples[i] = sample / 32768.0f;
         }
 
-        // samples.Length counts interleaved values; for stereo this is twice the frames per
-        // channel.
-        AudioClip audioClip = AudioClip.Create("AudioClip", samples.Length, channels, sampleRate, false);
+        // samples.Length counts interleaved values; the clip takes frames per channel.
+        AudioClip audioClip = AudioClip.Create("AudioClip", samples.Length / channels, channels, sampleRate, false);
         audioClip.SetData(samples, 0);
 
         return audioClip;

@@ -42,7 +42,7 @@ public class ControladorSeleccionCorrecta : MonoBehaviour
 
         anchoImagenPrincipal = imagenSlider.GetComponent<RectTransform>().rect.width;
 
-        if (PlayerPrefs.GetString("fonema") == null)
+        if (string.IsNullOrEmpty(PlayerPrefs.GetString("fonema")))
         {
             Debug.Log("No se ha elegido fonema");
             PlayerPrefs.SetString("fonema", "p");
@@ -91,9 +91,10 @@ public class ControladorSeleccionCorrecta : MonoBehaviour
         textoAcertado.enabled = false;
 
         // Shuffles indices 0..displays-1, so the list must hold at least as many words as there
-        // are displays.
+        // are displays. A word beyond them takes a random display, so its picture is always shown.
         int[] posiciones = new int[imagesDisplays.Length];
         RellenarPosiciones(posiciones);
+        if (!posiciones.Contains(posicion)) posiciones[UnityEngine.Random.Range(0, posiciones.Length)] = posicion;
 
         palabra.text = stringListSeleccionCorrecta[posicion].nombre;
 

@@ -105,7 +105,7 @@ public class Controlador_Parejas : MonoBehaviour
 
 
         //Generar los números aletatorios de los índices de la lista
-        numerosAleatorios.AddRange(GenerateRandomNumbers(imagesDisplays.Length));
+        numerosAleatorios = GenerateRandomNumbers(imagesDisplays.Length);
 
         for (int i = 0; i < imagesDisplays.Length; i++)
         {
@@ -272,12 +272,12 @@ public class Controlador_Parejas : MonoBehaviour
         ActivarImagenes(true);
     }
 
-    //Activación o desactivación de las imagenes
+    //Activación o desactivación de las imagenes; las ya acertadas no se activan
     public void ActivarImagenes(bool activar)
     {
         for (int i = 0; i < imagesDisplays.Length; i++)
         {
-            imagesDisplays[i].GetComponent<BoxCollider2D>().enabled = activar;
+            imagesDisplays[i].GetComponent<BoxCollider2D>().enabled = activar && !aciertos.Contains(i);
         }
     }
 

@@ -53,8 +53,8 @@ public class Controlador_SilabasCorrectas : MonoBehaviour
     private void FlujoPrincipal()
     {
         listaSilabasCorrectas = StringListManager.Instance.stringListSilabasCorrectas;
-        //Si se lanza de forma individual reseteamos la lista con 3 nuevas opciones
-        if (actividadIndividual)
+        //Si se lanza de forma individual reseteamos la lista con 3 nuevas opciones, solo en la primera ronda
+        if (actividadIndividual && posicion == 0)
         {
             listaSilabasCorrectas.Clear();
             //Para lanzar con todos los fonemas se debe poner null como string
@@ -76,8 +76,8 @@ public class Controlador_SilabasCorrectas : MonoBehaviour
             }
         }
         textoAcierto.SetActive(false);
-        // A new SilabaJSON component is added on every round and the old one is never removed.
-        silabaJSON = gameObject.AddComponent<SilabaJSON>();
+        // The SilabaJSON component is added on the first round and kept for the next ones.
+        if (silabaJSON == null) silabaJSON = gameObject.AddComponent<SilabaJSON>();
 
         //Instanciamos la imagen y la palabra
         Texture2D textura = Resources.Load<Texture2D>(listaSilabasCorrectas[posicion].textura);

@@ -379,8 +379,10 @@ public class DinamicaProduccion : Actions
     {
         yield return new WaitForSeconds(tiempo);
 
+        Destroy(panel);
         panelGrabacion.SetActive(false);
         locutor.setEstado("PersonajeHablando", false);
+        Escritor.Instance.save(d.getDiccionario("Salida_Dinamica"), nombreDinamica);
         interactable.setFlagSiguienteAccion(true);
     }
 

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class Dinamicas : MonoBehaviour
@@ -105,12 +106,19 @@ public class Dinamicas : MonoBehaviour
     }
 
     /// <summary>
-    /// Swaps the recording panel for the incorrect one and plays the fail audio.
+    /// Swaps the recording panel for the incorrect one and plays the fail audio; the character
+    /// talks until it ends.
     /// </summary>
     private void GrabacionIncorrecta() {
         panelGrabacion.SetActive(false);
         personaje.setHablarTrue();
         panelGrabacionIncorrecta.SetActive(true);
         fallo1.Play();
+        StartCoroutine(EsperarFallo(fallo1.clip.length));
+    }
+
+    IEnumerator EsperarFallo(float tiempo) {
+        yield return new WaitForSeconds(tiempo);
+        personaje.setHablarFalse();
     }
 }

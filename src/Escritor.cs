@@ -87,12 +87,12 @@ public class Escritor : MonoBehaviour
             Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         }
-        // Uses the 12-hour clock: 14:05:09 becomes 02-05-09. Two entry events in the same second
-        // truncate the same file.
-        string time = DateTime.Now.ToString("dd-MM-yyyy-hh-mm-ss");
+        // Uses the 24-hour clock: 14:05:09 becomes 14-05-09. Two entry events in the same second
+        // share the same file.
+        string time = DateTime.Now.ToString("dd-MM-yyyy-HH-mm-ss");
         nombreFichero = time + ficheroDinamica;
         fileGameLog = nombreFichero;
-        FileStream fs = new FileStream("./Jugador/Eventos/" + nombreFichero + ".json", FileMode.Create);
+        FileStream fs = new FileStream("./Jugador/Eventos/" + nombreFichero + ".json", FileMode.OpenOrCreate);
         fs.Dispose();
         File.ReadAllText("./Jugador/Eventos/" + nombreFichero + ".json");
     }

@@ -39,7 +39,7 @@ public class Informacion : MonoBehaviour
 
     /// <summary>
     /// Every call starts a new file named by the current time, so each file holds this single
-    /// entry. Two calls in the same second share a name, and the second truncates the first.
+    /// entry. Two calls in the same second share a name, and the second adds to the first.
     /// </summary>
     public void Save(string fonema, string aciertos)
     {
@@ -82,12 +82,12 @@ public class Informacion : MonoBehaviour
             Directory.CreateDirectory(Path.GetDirectoryName(path));
 
         }
-        // hh is the 12-hour hour, so a time of 14:05:09 appears as 02-05-09 in the name.
-        string time = DateTime.Now.ToString("dd-MM-yyyy-hh-mm-ss");
+        // HH is the 24-hour hour, so a time of 14:05:09 appears as 14-05-09 in the name.
+        string time = DateTime.Now.ToString("dd-MM-yyyy-HH-mm-ss");
         nombreFichero = time + ficheroDinamica;
         fileGameLog = nombreFichero;
-        // FileMode.Create makes an empty file, or truncates one with the same name.
-        FileStream fs = new FileStream("./Jugador/Minijuegos/" + nombreFichero + ".json", FileMode.Create);
+        // FileMode.OpenOrCreate makes an empty file, or keeps one with the same name.
+        FileStream fs = new FileStream("./Jugador/Minijuegos/" + nombreFichero + ".json", FileMode.OpenOrCreate);
         fs.Dispose();
         File.ReadAllText("./Jugador/Minijuegos/" + nombreFichero + ".json");
     }

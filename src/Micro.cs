@@ -120,9 +120,8 @@ public class Micro : MonoBehaviour
             Microphone.End(selectedDevice);
         }
 
-        // Names take the form day-month-year-hour-minute-second. hh is the 12-hour clock with no
-        // AM/PM marker.
-        string actualtime = System.DateTime.Now.ToString("dd-MM-yyyy-hh-mm-ss");
+        // Names take the form day-month-year-hour-minute-second, on the 24-hour clock.
+        string actualtime = System.DateTime.Now.ToString("dd-MM-yyyy-HH-mm-ss");
         // The relative path is resolved against the process working directory.
         string outputPath = "./Jugador/Grabaciones/" + actualtime + ".wav";
 
@@ -190,5 +189,15 @@ public class Micro : MonoBehaviour
     public void setDinamicaProduccion(DinamicaProduccion dp)
     {
         this.dp = dp;
+    }
+
+    // El reconocedor se para y se libera con el panel
+    private void OnDestroy()
+    {
+        if (keywordRecognizer != null)
+        {
+            keywordRecognizer.Stop();
+            keywordRecognizer.Dispose();
+        }
     }
 }

@@ -57,7 +57,8 @@ public class ReconocedorDictation : MonoBehaviour
 
             // Inicializa el dictationRecognizer
             keywordToDetect = nombreImagen;
-            // A new recognizer is made on each start, and the old one is not disposed here.
+            // A new recognizer is made on each start, and the old one is disposed first.
+            dictationRecognizer?.Dispose();
             dictationRecognizer = new DictationRecognizer();
             dictationRecognizer.AutoSilenceTimeoutSeconds = segundos;
             dictationRecognizer.DictationResult += DictationRecognizer_DictationResult;
@@ -90,7 +91,8 @@ public class ReconocedorDictation : MonoBehaviour
         {
             if (grabarAudio)
             {
-                if (Microphone.IsRecording(null))
+                // The 10 s clip may have ended already; it is saved all the same.
+                if (recordedClip != null)
                 {
                     DetenerGrabacion();
                 }

@@ -32,7 +32,7 @@ public class ReconocedorKeywords : MonoBehaviour
     public void IniciarGrabacion()
     {
         // Non-looping 20 s clip at 44100 Hz on the default device; recording past 20 s is not
-        // captured.
+        // captured, and DetenerGrabacion keeps only those 20 s.
         recordedClip = Microphone.Start(null, false, 20, 44100);
         recordingTimer = 0f;
         isRecording = true;
@@ -56,8 +56,8 @@ public class ReconocedorKeywords : MonoBehaviour
         Debug.Log("Duración de la grabación: " + recordingTimer);
         Debug.Log("Recorded Clip: " + (recordedClip != null ? "Initialized" : "Null"));
 
-        // Create a float array to hold the recorded data
-        float[] samples = new float[Mathf.FloorToInt(recordingTimer * 44100)];
+        // Create a float array to hold the recorded data, no longer than the clip
+        float[] samples = new float[Math.Min(Mathf.FloorToInt(recordingTimer * 44100), recordedClip.samples)];
         recordedClip.GetData(samples, 0);
 
         Debug.Log("Samples length: " + samples.Length);
@@ -73,7 +73,7 @@ public class ReconocedorKeywords : MonoBehaviour
 
         try
         {
-            string currentDateTime = DateTime.Now.ToString("dd-MM-yyyy-hh-mm-ss");
+            string currentDateTime = DateTime.Now.ToString("dd-MM-yyyy-HH-mm-ss");
             // Recordings are grouped by game id and by the current word, so palabra must be set
             // before recording starts.
             string filepath = "./Jugador/Grabaciones/" + StringListManager.Instance.idPartida + "/" + palabra + "/" + currentDateTime + ".wav";
@@ -132,8 +132,8 @@ public class ReconocedorKeywords : MonoBehaviour
         if (recognizedWord.Equals(keywordToDetect))
         {
             // The recording is closed before the success event so the file is saved under the word
-            // just guessed.
-            if (grabarAudio && Microphone.IsRecording(null))
+            // just guessed, even when the 20 s clip has already ended.
+            if (grabarAudio && isRecording)
             {
                 DetenerGrabacion();
             }
@@ -173,7 +173,7 @@ public class ReconocedorKeywords : MonoBehaviour
         if (keywordRecognizer != null)
         {
             // The microphone is ended on destroy so it is not left open after the scene changes.
-            if (grabarAudio && Microphone.IsRecording(null))
+            if (grabarAudio && isRecording)
             {
                 DetenerGrabacion();
             }

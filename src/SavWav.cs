@@ -14,7 +14,7 @@ public static class SavWav
     /// </summary>
     public static bool Save(AudioClip clip)
     {
-        string hora = DateTime.Now.ToString("dd-MM-yyyy-hh-mm-ss");
+        string hora = DateTime.Now.ToString("dd-MM-yyyy-HH-mm-ss");
         return Save("./Jugador/Grabaciones/" + hora + ".wav", clip);
     }
 

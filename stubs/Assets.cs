@@ -106,19 +106,22 @@ namespace UnityEngine
         }
     }
 
-    // One device; a recording is a silent clip of the asked length and rate.
+    // One device; a recording is a silent clip of the asked length and rate. Without loop it
+    // stops once the clip is full.
     public static class Microphone
     {
         private static bool recording;
+        private static double endsAt;
         public static string[] devices => new[] { "Microfono" };
 
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
             recording = true;
+            endsAt = loop ? double.MaxValue : Host.realTime + lengthSec;
             return AudioClip.Create("Microfono", lengthSec * frequency, 1, frequency, false);
         }
 
-        public static bool IsRecording(string deviceName) => recording;
+        public static bool IsRecording(string deviceName) => recording && Host.realTime < endsAt;
         public static void End(string deviceName) => recording = false;
     }
 

@@ -444,6 +444,8 @@ namespace UnityEngine
             return co;
         }
 
+        internal static void StopAllCoroutines(MonoBehaviour owner) => coroutines.RemoveAll(co => co.owner == owner);
+
         private static void Advance(Coroutine co)
         {
             co.done = true;

@@ -252,6 +252,7 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => Host.StopAllCoroutines(this);
         public void Invoke(string methodName, float time) => Host.Invoke(this, methodName, time);
         public static void print(object message) => Debug.Log(message);
     }

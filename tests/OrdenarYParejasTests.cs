@@ -87,6 +87,7 @@ public class ParejasTests
         pantalla = jugador.Mirar();
         Assert.DoesNotContain("PanelPareja(Clone)", pantalla);
         Assert.Equal($"Imagen{otra} sprite reverso", Linea(pantalla, "Imagen" + otra));
+        Assert.EndsWith("collider off", Linea(pantalla, "Imagen" + pareja));
         Assert.Equal(cartas[0], Path.GetFileName(Path.GetDirectoryName(Assert.Single(jugador.Ficheros("Jugador/Grabaciones")))));
 
         foreach (string palabra in cartas.Distinct().Skip(1))
@@ -96,6 +97,16 @@ public class ParejasTests
             jugador.Enviar("click BotonSkip");
         }
         Assert.Contains("TextoFin(Clone) \"", jugador.Mirar());
+
+        // Restarting deals the cards again
+        var repartos = new List<string>();
+        for (int k = 0; k < 2; k++)
+        {
+            jugador.Enviar("click BotonReiniciar");
+            pantalla = jugador.Mirar();
+            repartos.Add(string.Join(" ", Enumerable.Range(1, 8).Select(n => Dibujo(pantalla, n))));
+        }
+        Assert.Contains(repartos, r => r != string.Join(" ", cartas));
         jugador.Enviar("load Resultados");
         Assert.EndsWith(string.Join(", ", cartas.Distinct().Skip(1)), Texto(jugador.Mirar(), "TextoResultados"));
     }

@@ -54,6 +54,20 @@ public class RepetirPalabraTests
     }
 
     [Fact]
+    public void DecirLaPalabraPasadosVeinteSegundosGuardaLosVeinteGrabados()
+    {
+        using var jugador = Actividad(1);
+        string palabra = Texto(jugador.Mirar(), "NombreImagen");
+        jugador.Enviar("click BotonMicro");
+        jugador.Enviar("wait 21");
+
+        jugador.Enviar("say " + palabra);
+
+        byte[] wav = File.ReadAllBytes(Assert.Single(jugador.Ficheros("Jugador/Grabaciones")));
+        Assert.Equal(20 * 44100 * 2, BitConverter.ToInt32(wav, 40));
+    }
+
+    [Fact]
     public void PulsarElMicroOtraVezAntesDeAcertarDejaDeEscuchar()
     {
         using var jugador = Actividad(1);
@@ -98,6 +112,12 @@ public class RepetirPalabraTests
         jugador.Enviar("load 1RepetirPalabraDictado");
         string palabra = Texto(jugador.Mirar(), "NombreImagen");
         jugador.Enviar("click BotonMicro");
+        // Talking past the 10 s recording
+        for (int i = 0; i < 6; i++)
+        {
+            jugador.Enviar("say otra");
+            jugador.Enviar("wait 2");
+        }
         jugador.Enviar("say " + palabra);
         Assert.Equal("Es correcto", Texto(jugador.Mirar(), "TextoAcertado"));
         Assert.Single(jugador.Ficheros("Jugador/Grabaciones"));
