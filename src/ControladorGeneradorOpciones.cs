@@ -319,28 +319,28 @@ public class ControladorGeneradorOpciones : MonoBehaviour
         return actividades;
     }
 
-    public static List<Palabra> EleccionPalabras(string fonema, int cantidad, bool flag)
+    public static List<Palabra> EleccionPalabras(string fonema, int cantidad, bool excluirUsadas)
     {
         OpcionesData data = JsonUtility.FromJson<OpcionesData>(Resources.Load<TextAsset>("DiscriminacionFonema/listaPalabras").ToString());
         List<Palabra> opcionSeleccionada = new List<Palabra>();
         if (data != null)
         {
-            List<Palabra> tmp;
-            if (flag == true)
+            List<Palabra> candidatas;
+            if (excluirUsadas == true)
             {
-                // With flag set, words already used in this game are skipped.
-                tmp = data.opciones.Where(opcion => opcion.fonema == fonema).SelectMany(opcion => opcion.palabras).Where(palabra => !palabrasUsadas.Contains(palabra.nombre)).ToList();
+                // With excluirUsadas set, words already used in this game are skipped.
+                candidatas = data.opciones.Where(opcion => opcion.fonema == fonema).SelectMany(opcion => opcion.palabras).Where(palabra => !palabrasUsadas.Contains(palabra.nombre)).ToList();
             }
             else
             {
-                tmp = data.opciones.Where(opcion => opcion.fonema == fonema).SelectMany(opcion => opcion.palabras).ToList();
+                candidatas = data.opciones.Where(opcion => opcion.fonema == fonema).SelectMany(opcion => opcion.palabras).ToList();
             }
             
             // Random shuffle then Take: fewer matching words than cantidad returns all of them,
             // and none returns an empty list.
-            opcionSeleccionada = tmp.OrderBy(x => Random.value).Take(cantidad).ToList();
+            opcionSeleccionada = candidatas.OrderBy(x => Random.value).Take(cantidad).ToList();
 
-            // Chosen words are marked used even when flag is false.
+            // Chosen words are marked used even when excluirUsadas is false.
             palabrasUsadas.AddRange(opcionSeleccionada.Select(p => p.nombre));
 
             

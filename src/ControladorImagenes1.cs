@@ -51,10 +51,10 @@ public class ControladorImagenes1 : MonoBehaviour
         }
         // Pictures and audios are paired only by position, so image i goes with audio i. Both
         // folders must load the same count in the same order.
-        UnityEngine.Object[] aux_texturas = Resources.LoadAll("Fonemas/" + PlayerPrefs.GetString("fonema") + "/Imagenes", typeof(Texture));
-        if (aux_texturas.Length != 0)
+        UnityEngine.Object[] recursos = Resources.LoadAll("Fonemas/" + PlayerPrefs.GetString("fonema") + "/Imagenes", typeof(Texture));
+        if (recursos.Length != 0)
         {
-            foreach (Texture aux in aux_texturas.Cast<Texture>())
+            foreach (Texture aux in recursos.Cast<Texture>())
             {
                 imagesList.Add(aux);
             }
@@ -63,10 +63,10 @@ public class ControladorImagenes1 : MonoBehaviour
         {
             Debug.Log("Error cargando las imagenes");
         }
-        aux_texturas = Resources.LoadAll("Fonemas/" + PlayerPrefs.GetString("fonema") + "/Audios", typeof(AudioClip));
-        if (aux_texturas.Length != 0)
+        recursos = Resources.LoadAll("Fonemas/" + PlayerPrefs.GetString("fonema") + "/Audios", typeof(AudioClip));
+        if (recursos.Length != 0)
         {
-            foreach (AudioClip aux in aux_texturas.Cast<AudioClip>())
+            foreach (AudioClip aux in recursos.Cast<AudioClip>())
             {
                 audiosList.Add(aux);
             }
@@ -111,7 +111,7 @@ public class ControladorImagenes1 : MonoBehaviour
             imagenesAcertadas = new bool[audiosList.Count];
         }
 
-        // The "correct" label starts hidden. TextoAcierto and metodo1 show it again.
+        // The "correct" label starts hidden. TextoAcierto and PalabraDetectada show it again.
         textoAcertado.enabled = false;
 
         //Obtengo el ancho de la imagen del array de arriba
@@ -123,8 +123,8 @@ public class ControladorImagenes1 : MonoBehaviour
         imagenSliderHijo.GetComponentInChildren<TextMeshProUGUI>().text = 1.ToString() + "/" + posicionTotal.ToString();
 
 
-        // metodo1 runs each time ReconocedorKeywords raises PalabraAcertada.
-        ReconocedorKeywords.PalabraAcertada += metodo1;
+        // PalabraDetectada runs each time ReconocedorKeywords raises PalabraAcertada.
+        ReconocedorKeywords.PalabraAcertada += PalabraDetectada;
 
 
     }
@@ -260,7 +260,7 @@ public class ControladorImagenes1 : MonoBehaviour
     /// <summary>
     /// Has the same effect as a local recognition, but is raised by ReconocedorKeywords.
     /// </summary>
-    public void metodo1() {
+    public void PalabraDetectada() {
         imagenesAcertadas[currentImageIndex] = true;
 
         textoAcertado.text = "Es correcto";
@@ -315,7 +315,7 @@ public class ControladorImagenes1 : MonoBehaviour
 
     void OnDisable()
     {
-        ReconocedorKeywords.PalabraAcertada -= metodo1;
+        ReconocedorKeywords.PalabraAcertada -= PalabraDetectada;
     }
 
 

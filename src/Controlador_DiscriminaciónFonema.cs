@@ -271,20 +271,20 @@ public class Controlador_DiscriminaciónFonema : MonoBehaviour
         //Primero comprobamos si todas las imagenes estan colocadas en una caja en la que pueda estar, en caso de que sea asi continuamos la comprobación,
         //En caso contrario se pasar a controlar posibles errores que pudieran surgir debido a esto
 
-        bool flag1 = true;
-        bool flag2 = true;
+        bool todasColocadas = true;
+        bool todasCorrectas = true;
         // A single image still in container 0 stops the check, so the end text appears only when
         // every image has been placed.
         foreach (GameObject imagenDisplay in imagesDisplays)
         {
             if (imagenDisplay.GetComponent<ArrastrarObjeto>().GetContenedor() == 0)
             {
-                flag1 = false;
+                todasColocadas = false;
                 break;
             }
         }
 
-        if (flag1)
+        if (todasColocadas)
         {
             for (int i = 0; i < imagesDisplays.Length; i++)
             {
@@ -293,7 +293,7 @@ public class Controlador_DiscriminaciónFonema : MonoBehaviour
                     Debug.Log(imagesDisplays[i].GetComponent<SpriteRenderer>().sprite.texture.name);
                     if (listaFonemaIncorrectas.Exists(p => p.nombre == imagesDisplays[i].GetComponent<SpriteRenderer>().sprite.texture.name))
                     {
-                        flag2 = false;
+                        todasCorrectas = false;
                         break;
                     }
                 }
@@ -302,14 +302,14 @@ public class Controlador_DiscriminaciónFonema : MonoBehaviour
                 {
                     if (!listaFonemaIncorrectas.Exists(p => p.nombre == imagesDisplays[i].GetComponent<SpriteRenderer>().sprite.texture.name))
                     {
-                        flag2 = false;
+                        todasCorrectas = false;
                         break;
                     }
                 }
             }
 
 
-            if (flag2)
+            if (todasCorrectas)
             {
                 // ActivacionTextoFin switches its state, so this only works as an "open" because
                 // colliders are turned off straight after, which stops any later drop from calling

@@ -187,12 +187,12 @@ public class Controlador_Parejas : MonoBehaviour
     }
 
     //Función que se activa cuando se toca una imagen para volteala y comprobar a través de los indices si estan volteadas
-    public void Voltear(int i, bool flag)
+    public void Voltear(int i, bool comprobar)
     {
         // Shows the face at once, whether or not the click is counted below.
         PosicionarImagenes(i);
 
-        if (flag)
+        if (comprobar)
         {
             if (pulsadas.Item1.Item1 == -1) {
                 pulsadas.Item1.Item1 = numerosAleatorios[i]; //Contiene valores random
@@ -326,13 +326,13 @@ public class Controlador_Parejas : MonoBehaviour
         PalabraDetectada();
     }
 
-    //Función que reproduce el audio dependiendo de la variable audioFlag, para que se pueda reproducir desde el vector de pulsaciones
+    //Función que reproduce el audio dependiendo de la variable primeraCarta, para que se pueda reproducir desde el vector de pulsaciones
     //de audio o por parámetro
-    public float ReproducirAudio(bool audioFlag)
+    public float ReproducirAudio(bool primeraCarta)
     {
         float duracion;
 
-        if (audioFlag) {
+        if (primeraCarta) {
             // The tuples hold keys, which index stringListParejas directly; the display index is
             // not needed here.
             duracion = Funciones.ReproducirAudio(Resources.Load<AudioClip>(stringListParejas[pulsadas.Item1.Item1].audio), audioDisplay);

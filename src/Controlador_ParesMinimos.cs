@@ -158,12 +158,12 @@ public class Controlador_ParesMinimos : MonoBehaviour
     }
 
     /// <summary>
-    /// flag true means the left button was pressed. Item1 counts as the correct word: the pressed
-    /// button turns green only when its display holds Item1's texture.
+    /// primerBoton true means the left button was pressed. Item1 counts as the correct word: the
+    /// pressed button turns green only when its display holds Item1's texture.
     /// </summary>
-    public void Marcar(bool flag)
+    public void Marcar(bool primerBoton)
     {
-        if (flag)
+        if (primerBoton)
         {
             // Compares the texture name with the word's nombre, so both must match exactly for a
             // correct answer to register.

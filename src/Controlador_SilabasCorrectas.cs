@@ -85,8 +85,7 @@ public class Controlador_SilabasCorrectas : MonoBehaviour
         // path throws here.
         imageDisplay.GetComponent<SpriteRenderer>().sprite = Sprite.Create(textura, new Rect(0, 0, 500, 500), new Vector2(0.5f, 0.5f));
         //Almacenamos cuantas silabas teiene la palabra
-        int _count = listaSilabasCorrectas[posicion].silabas.Count;
-        silabasInstancias = new GameObject[_count];
+        silabasInstancias = new GameObject[listaSilabasCorrectas[posicion].silabas.Count];
 
         //Creamos el array de booleanos en base a la cantidad de silabas que tiene, para cada una de ellas se markara false en caso de no ser la opcion correcta
         listaPalabra = new bool[listaSilabasCorrectas[posicion].silabas.Count];
@@ -131,19 +130,19 @@ public class Controlador_SilabasCorrectas : MonoBehaviour
 
     public void ComprobarRespuesta()
     {
-        bool _unica = true;
+        bool correcta = true;
         // Every syllable must match its esFonema flag; one wrong or missing mark fails the whole
         // answer.
         for (int i = 0; i < listaSilabasCorrectas[posicion].silabas.Count; i++)
         {
             if (listaSilabasCorrectas[posicion].silabas[i].esFonema != listaPalabra[i])
             {
-                _unica = false;
+                correcta = false;
                 break;
             }
         }
 
-        if (!_unica)
+        if (!correcta)
         {
             textoAcierto.SetActive(true);
             textoAcierto.GetComponent<TextMeshProUGUI>().text = "Selección incorrecta";

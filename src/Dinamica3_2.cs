@@ -31,11 +31,11 @@ public class Dinamica3_2 : Actions
     private bool empiezaAudioFallo1;
     private bool empiezaAudioFallo1_1;
     /// <summary>
-    /// flag and flag2 are raised only in SegundaIntervencion, so keys 1 and 2 do nothing until the
-    /// recording panel is shown.
+    /// tecla1Activa and tecla2Activa are raised only in SegundaIntervencion, so keys 1 and 2 do
+    /// nothing until the recording panel is shown.
     /// </summary>
-    private bool flag;
-    private bool flag2;
+    private bool tecla1Activa;
+    private bool tecla2Activa;
 
     //flags
     [SerializeField]
@@ -74,14 +74,14 @@ public class Dinamica3_2 : Actions
         }
         // Key 1 counts as a correct recording and key 2 as a wrong one. Each key works once per
         // panel opening, since its flag is not raised again.
-        if (Input.GetKeyDown("1") && flag)
+        if (Input.GetKeyDown("1") && tecla1Activa)
         {
-            flag = false;
+            tecla1Activa = false;
             GrabacionCorrecta();
         }
-        if (Input.GetKeyDown("2") && flag2)
+        if (Input.GetKeyDown("2") && tecla2Activa)
         {
-            flag2 = false;
+            tecla2Activa = false;
             GrabacionIncorrecta();
         }
         // Both failure audios play in a row: audioFallo1 must finish before audioFallo1_1 starts.
@@ -121,8 +121,8 @@ public class Dinamica3_2 : Actions
         audioAyuda.Play();
 
         panelGrabacionTexto.SetActive(true);
-        flag = true;
-        flag2 = true;
+        tecla1Activa = true;
+        tecla2Activa = true;
     }
     private void GrabacionIncorrecta()
     {

@@ -25,8 +25,8 @@ public class DinamicaProduccion : Actions
     private AudioSource audioRefuerzoPos;
     [SerializeField]
     private AudioSource audioRefuerzoNeg;
-    private bool flag;           
-    private bool flag2;
+    private bool tecla1Activa;           
+    private bool tecla2Activa;
     private bool grabacionCorrecta=false;
     private Diccionario d = new Diccionario();
 
@@ -139,16 +139,16 @@ public class DinamicaProduccion : Actions
     public void DispararGrabacionCorrecta() {
         Escritor.Instance.save(d.getDiccionario("Grabacion_Correcta"), nombreDinamica);
         tMicro.GetComponent<Micro>().setGrabarFalse();
-        flag = false;
+        tecla1Activa = false;
         RefuerzoPositivo();
     }
 
     // Update is called once per frame
     public void Update()
     {
-        // flag is only set once the help audio has ended. Clearing it here means one press ends
-        // the attempt only once.
-        if (Input.GetKeyDown("1") && flag)
+        // tecla1Activa is only set once the help audio has ended. Clearing it here means one press
+        // ends the attempt only once.
+        if (Input.GetKeyDown("1") && tecla1Activa)
         {
             //Cambiar el cursor de Ketoi
             Cursor.SetCursor(null, Vector2.zero, CursorMode.ForceSoftware);
@@ -157,13 +157,13 @@ public class DinamicaProduccion : Actions
             Escritor.Instance.save(d.getDiccionario("Grabacion_Correcta"), nombreDinamica);
             tMicro.GetComponent<Micro>().setGrabarFalse();
 
-            flag = false;
+            tecla1Activa = false;
 
             RefuerzoPositivo();
            
         }
 
-        if (Input.GetKeyDown("2") && flag2)
+        if (Input.GetKeyDown("2") && tecla2Activa)
         {
             //Cambiar el cursor de Ketoi
             Cursor.SetCursor(null, Vector2.zero, CursorMode.ForceSoftware);
@@ -174,7 +174,7 @@ public class DinamicaProduccion : Actions
 
             tAltavoz.GetComponent<Altavoz>().setConectado(false);
 
-            flag2 = false;
+            tecla2Activa = false;
             // numRepeticiones counts the attempts allowed. Starting at 3, the first two wrong
             // marks play audiosFallo[0] and [1] and allow a retry; the third gives the final
             // feedback. audiosFallo therefore needs at least numRepeticiones - 1 entries.
@@ -188,7 +188,7 @@ public class DinamicaProduccion : Actions
             if (numRepeticiones == 0)
             {
                 // The exercise ends here, so key 1 is no longer taken.
-                flag = false;
+                tecla1Activa = false;
 
                 if (mostrarRefuerzoNegativo)
                 {
@@ -288,7 +288,7 @@ public class DinamicaProduccion : Actions
         // Both keys open only now, so a mark cannot land during the narration.
         setFlag(true);
 
-        flag2 = true;
+        tecla2Activa = true;
     }
 
     private void GrabacionIncorrecta(AudioSource audioFallo)            //3ª intervención
@@ -328,14 +328,14 @@ public class DinamicaProduccion : Actions
 
         tAltavoz.GetComponent<Altavoz>().setConectado(true);
         tAltavoz.GetComponent<Altavoz>().setReproducir(true);
-        // Only key 2 is re-armed here. flag keeps the value it had before.
-        flag2 = true;
+        // Only key 2 is re-armed here. tecla1Activa keeps the value it had before.
+        tecla2Activa = true;
     }
 
     public void RefuerzoPositivo()
     {
         // The exercise ends here, so key 2 is no longer taken.
-        flag2 = false;
+        tecla2Activa = false;
         gAltavoz.SetActive(false);
         Destroy(panel);
         panelGrabacion.SetActive(false);
@@ -409,12 +409,12 @@ public class DinamicaProduccion : Actions
 
     public bool getFlag()
     {
-        return this.flag;
+        return this.tecla1Activa;
     }
 
     public void setFlag(bool estado)
     {
-        this.flag = estado;
+        this.tecla1Activa = estado;
     }
 
 }

@@ -47,11 +47,11 @@ public class FuncionBoton_SilabasCorrectas : MonoBehaviour
                     }
                     // Both name and text come from the first TextMeshPro under the parent, so each
                     // syllable button needs exactly one such sibling label.
-                    string parent = transform.parent.GetComponentInChildren<TextMeshPro>().gameObject.name;
+                    string palabra = transform.parent.GetComponentInChildren<TextMeshPro>().gameObject.name;
                     string textoSilaba = transform.parent.GetComponentInChildren<TextMeshPro>().text;
                     // Called on every toggle, press and unpress alike; the controller receives the
                     // label name and text, not the new state.
-                    controladorSilabasCorrectas.ActualizarBotones(parent, textoSilaba);
+                    controladorSilabasCorrectas.ActualizarBotones(palabra, textoSilaba);
                     break;
                 case "BotonComprobar":
                     animator = gameObject.GetComponent<Animator>();

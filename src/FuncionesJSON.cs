@@ -20,7 +20,7 @@ public class FuncionesJSON : MonoBehaviour
     /// keys.
     /// </summary>
     [Serializable]
-    public class PrefixesData1
+    public class PrefixesData
     {
         public List<string> prefixes;
     }

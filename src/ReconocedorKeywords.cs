@@ -117,15 +117,15 @@ public class ReconocedorKeywords : MonoBehaviour
     
     public void KeywordRecognized(PhraseRecognizedEventArgs args)
     {
-        KeywordRecognized_(args.text);
+        ComprobarPalabra(args.text);
     }
     
-    public void KeywordRecognized(String args)
+    public void KeywordRecognized(String palabraReconocida)
     {
-        KeywordRecognized_(args);
+        ComprobarPalabra(palabraReconocida);
     }
 
-    private void KeywordRecognized_(String recognizedWord)
+    private void ComprobarPalabra(String recognizedWord)
     {
         // Only an exact, case-sensitive match counts; anything else is only logged and the
         // recognizer keeps listening.

@@ -35,19 +35,19 @@ public class VistaBotones : MonoBehaviour
     /// Turns the record, play and skip buttons on or off together. The two buttons need an Animator
     /// and a FuncionBoton, and skip needs a BoxCollider2D.
     /// </summary>
-    public void BotonesEnabled(bool flag)
+    public void BotonesEnabled(bool activos)
     {
         //Buscamos los componentes Animator en los que poder cambiar los parámetros
         Animator animatorMicro = botonGrabar.GetComponent<Animator>();
-        animatorMicro.SetBool("MicroConectado", flag);
+        animatorMicro.SetBool("MicroConectado", activos);
         // The pressed state is always reset, so the mic never shows as pressed after a toggle.
         animatorMicro.SetBool("MicroPulsado", false);
-        botonGrabar.GetComponent<FuncionBoton>().SetFlagAcierto(flag);
+        botonGrabar.GetComponent<FuncionBoton>().SetFlagAcierto(activos);
 
         Animator animatorAltavoz = botonAudio.GetComponent<Animator>();
-        animatorAltavoz.SetBool("altavozConectado", flag);
-        botonAudio.GetComponent<FuncionBoton>().SetFlagAcierto(flag);
+        animatorAltavoz.SetBool("altavozConectado", activos);
+        botonAudio.GetComponent<FuncionBoton>().SetFlagAcierto(activos);
 
-        botonSkip.GetComponent<BoxCollider2D>().enabled = flag;
+        botonSkip.GetComponent<BoxCollider2D>().enabled = activos;
     }
 }
