@@ -174,7 +174,7 @@ public class ControladorGeneradorOpciones : MonoBehaviour
             }
 
             // The game id names the recordings folder, on the 24-hour clock.
-            StringListManager.Instance.idPartida = System.DateTime.Now.ToString(("dd-MM-yyyy-HH-mm-ss"));
+            StringListManager.Instance.idPartida = System.DateTime.Now.ToString("dd-MM-yyyy-HH-mm-ss");
             Debug.Log(StringListManager.Instance.idPartida);
 
             actividadOrden.AddRange(Reordenar());

@@ -128,7 +128,7 @@ public class ControladorImagenes : MonoBehaviour
             // The rectangle is fixed at 500x500, so a texture smaller than that fails in
             // Sprite.Create.
             Sprite sprite = Sprite.Create(imageTexture, new Rect(0, 0, 500, 500), new Vector2(0.5f, 0.5f));
-            imageDisplay.GetComponent<RawImage>().texture = sprite.texture;
+            imageDisplay.texture = sprite.texture;
         }
         textoAcertado.enabled = false;
 
@@ -137,7 +137,7 @@ public class ControladorImagenes : MonoBehaviour
         anchoImagenPrincipal = imagenSlider.GetComponent<RectTransform>().rect.width;
         // Slider steps follow the word count, overriding the inspector value.
         posicionTotal = listaRepetirPalabra.Count;
-        imagenSliderHijo.GetComponentInChildren<TextMeshProUGUI>().text = (1).ToString() + "/" + posicionTotal.ToString();
+        imagenSliderHijo.GetComponentInChildren<TextMeshProUGUI>().text = "1/" + posicionTotal.ToString();
 
         // Static events: the matching unsubscriptions in OnDisable keep a destroyed controller
         // from still receiving them.
@@ -157,7 +157,7 @@ public class ControladorImagenes : MonoBehaviour
     {
         if (index >= 0 && index < listaRepetirPalabra.Count)
         {
-            imageDisplay.texture = Resources.Load<Texture2D>(listaRepetirPalabra[index].textura); ;
+            imageDisplay.texture = Resources.Load<Texture2D>(listaRepetirPalabra[index].textura);
 
             currentImageIndex = index;
         }

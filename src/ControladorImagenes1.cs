@@ -120,7 +120,7 @@ public class ControladorImagenes1 : MonoBehaviour
 
         // The counter is 1-based, e.g. "1/5" for the first of five pictures.
         posicionTotal = imagesList.Count;
-        imagenSliderHijo.GetComponentInChildren<TextMeshProUGUI>().text = 1.ToString() + "/" + posicionTotal.ToString();
+        imagenSliderHijo.GetComponentInChildren<TextMeshProUGUI>().text = "1/" + posicionTotal.ToString();
 
 
         // PalabraDetectada runs each time ReconocedorKeywords raises PalabraAcertada.

@@ -85,7 +85,7 @@ public class ControladorSeleccionCorrecta : MonoBehaviour
         }
 
         posicionTotal = stringListSeleccionCorrecta.Count;
-        imagenSliderHijo.GetComponentInChildren<TextMeshProUGUI>().text = (1).ToString() + "/" + posicionTotal.ToString();
+        imagenSliderHijo.GetComponentInChildren<TextMeshProUGUI>().text = "1/" + posicionTotal.ToString();
         PosicionSlider(posicion);
 
         textoAcertado.enabled = false;

@@ -376,8 +376,7 @@ public class Controlador_DiscriminaciónFonema : MonoBehaviour
     {
         // num indexes audiosList, which follows display order, so button n plays the word shown in
         // slot n.
-        float duracion = Funciones.ReproducirAudio(audiosList[num], audioDisplay);
-        return duracion;
+        return Funciones.ReproducirAudio(audiosList[num], audioDisplay);
     }
 
     //Boton que permite reiniciar el contenido de la actividad

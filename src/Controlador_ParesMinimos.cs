@@ -289,22 +289,22 @@ public class Controlador_ParesMinimos : MonoBehaviour
         if(num == 0) {
             if (randomPosicion)
             {
-                return (Funciones.ReproducirAudio(Resources.Load<AudioClip>(listaParesMinimos[posicion].Item1.audio), audioDisplay));
+                return Funciones.ReproducirAudio(Resources.Load<AudioClip>(listaParesMinimos[posicion].Item1.audio), audioDisplay);
             }
             else
             {
-                return (Funciones.ReproducirAudio(Resources.Load<AudioClip>(listaParesMinimos[posicion].Item2.audio), audioDisplay));
+                return Funciones.ReproducirAudio(Resources.Load<AudioClip>(listaParesMinimos[posicion].Item2.audio), audioDisplay);
             }
         }
         else
         {
             if (randomPosicion)
             {
-                return (Funciones.ReproducirAudio(Resources.Load<AudioClip>(listaParesMinimos[posicion].Item2.audio), audioDisplay));
+                return Funciones.ReproducirAudio(Resources.Load<AudioClip>(listaParesMinimos[posicion].Item2.audio), audioDisplay);
             }
             else
             {
-                return (Funciones.ReproducirAudio(Resources.Load<AudioClip>(listaParesMinimos[posicion].Item1.audio), audioDisplay));
+                return Funciones.ReproducirAudio(Resources.Load<AudioClip>(listaParesMinimos[posicion].Item1.audio), audioDisplay);
             }
         }
     }

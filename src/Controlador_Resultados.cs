@@ -23,7 +23,7 @@ public class Controlador_Resultados : MonoBehaviour
         StringListManager.dataInitialized = false;
         //Asignamos a la palabra del texto el nombre correspondiente
         string palabrasFalladasString = string.Join(", ", palabrasFalladas);
-        transform.Find("Inicio").transform.Find("TextoResultados").GetComponent<TextMeshPro>().text = "Las palabras falladas han sido: \n" + palabrasFalladasString;
+        transform.Find("Inicio").Find("TextoResultados").GetComponent<TextMeshPro>().text = "Las palabras falladas han sido: \n" + palabrasFalladasString;
     }
 
     public void Volver()

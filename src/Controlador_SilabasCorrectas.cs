@@ -202,7 +202,7 @@ public class Controlador_SilabasCorrectas : MonoBehaviour
     }
     public float ReproducirAudio()
     {
-        return (Funciones.ReproducirAudio(Resources.Load<AudioClip>(listaSilabasCorrectas[posicion].audio), audioDisplay));
+        return Funciones.ReproducirAudio(Resources.Load<AudioClip>(listaSilabasCorrectas[posicion].audio), audioDisplay);
     }
     public void Reiniciar()
     {

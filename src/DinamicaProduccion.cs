@@ -198,7 +198,7 @@ public class DinamicaProduccion : Actions
                 else {
                     audioRefuerzoNeg.Play();
                     locutor.setEstado("PersonajeHablando", true);
-                    StartCoroutine(bg(audioRefuerzoNeg.clip.length));                
+                    StartCoroutine(EsperarRefuerzoNegativo(audioRefuerzoNeg.clip.length));                
                 }
                 
             }
@@ -375,7 +375,7 @@ public class DinamicaProduccion : Actions
 
     }
 
-    IEnumerator bg(float tiempo)
+    IEnumerator EsperarRefuerzoNegativo(float tiempo)
     {
         yield return new WaitForSeconds(tiempo);
 

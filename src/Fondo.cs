@@ -38,8 +38,7 @@ public class Fondo : MonoBehaviour
         // returns null and GetComponent throws.
         inventario = Instantiate(inventario_prefab);
 
-        GameObject inventarioGO = inventario;
-        Transform g = inventarioGO.transform;
+        Transform g = inventario.transform;
 
         Transform pausaTransform = g.Find("Pausa");
         Pausa pausa = pausaTransform.GetComponent<Pausa>();

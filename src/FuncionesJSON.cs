@@ -89,9 +89,7 @@ public class FuncionesJSON : MonoBehaviour
 
         // Escoge un elemento aleatorio de la lista filtrada
 
-        Opcion opcionSeleccionada = opcionesFiltradas[UnityEngine.Random.Range(0, opcionesFiltradas.Count)];
-
-        return opcionSeleccionada;
+        return opcionesFiltradas[UnityEngine.Random.Range(0, opcionesFiltradas.Count)];
     }
 
 

@@ -145,7 +145,7 @@ public class Micro : MonoBehaviour
 
             guardarAudio = true;
             // Always records from the first listed device.
-            selectedDevice = Microphone.devices[0].ToString();
+            selectedDevice = Microphone.devices[0];
             // Looping 10-second clip at 10000 Hz, which is 100000 samples per channel. After 10 s,
             // new audio overwrites the start of the clip.
             audioClip = Microphone.Start(selectedDevice, true, 10, 10000);

@@ -47,7 +47,7 @@ public class ReconocedorDictation : MonoBehaviour
     {
 
         // Verifica si el reconocedor es nulo o no está en ejecución
-        if (dictationRecognizer == null || !dictationRecognizer.Status.ToString().Equals( "Running"))
+        if (dictationRecognizer == null || dictationRecognizer.Status != SpeechSystemStatus.Running)
         {
 
             if (grabarAudio)
@@ -114,7 +114,7 @@ public class ReconocedorDictation : MonoBehaviour
         if (dictationRecognizer != null)
         {
             // Verifica si el reconocedor dictation no es nulo y está en ejecución
-            if (dictationRecognizer.Status.ToString().Equals("Running"))
+            if (dictationRecognizer.Status == SpeechSystemStatus.Running)
             {
                 dictationRecognizer.Stop();
             } 

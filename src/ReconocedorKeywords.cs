@@ -57,7 +57,7 @@ public class ReconocedorKeywords : MonoBehaviour
         Debug.Log("Recorded Clip: " + (recordedClip != null ? "Initialized" : "Null"));
 
         // Create a float array to hold the recorded data, no longer than the clip
-        float[] samples = new float[Math.Min(Mathf.FloorToInt(recordingTimer * 44100), recordedClip.samples)];
+        float[] samples = new float[Math.Min(Mathf.FloorToInt(recordingTimer * recordedClip.frequency), recordedClip.samples)];
         recordedClip.GetData(samples, 0);
 
         Debug.Log("Samples length: " + samples.Length);
