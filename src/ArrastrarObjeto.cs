@@ -76,7 +76,6 @@ public class ArrastrarObjeto : MonoBehaviour
 
             if (contieneBounds.Contains(new Vector3(GetComponent<Collider2D>().bounds.min.x, GetComponent<Collider2D>().bounds.min.y, 0)))
             {
-                contieneBounds = contiene.bounds;
                 if (contieneBounds.Contains(new Vector3(GetComponent<Collider2D>().bounds.max.x, GetComponent<Collider2D>().bounds.max.y, 0)))
                 {
                     // 1 is contiene and 2 is noContiene. contiene is tested first, so a box inside
@@ -90,7 +89,6 @@ public class ArrastrarObjeto : MonoBehaviour
             Bounds noContieneBounds = noContiene.bounds;
             if (noContieneBounds.Contains(new Vector3(GetComponent<Collider2D>().bounds.min.x, GetComponent<Collider2D>().bounds.min.y, 0)))
             {
-                noContieneBounds = noContiene.bounds;
                 if (noContieneBounds.Contains(new Vector3(GetComponent<Collider2D>().bounds.max.x, GetComponent<Collider2D>().bounds.max.y, 0)))
                 {
                     contenedor = 2;

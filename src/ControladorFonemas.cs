@@ -34,7 +34,7 @@ public class ControladorFonemas : MonoBehaviour
                     buttonText.text = prefix;
 
                     // Comprobar si hay recursos con el prefijo
-                    bool existe = CountResourcesWithPrefix(prefix);
+                    bool existe = HasResourcesWithPrefix(prefix);
 
                     // Desactivar el botón si no hay recursos con ese prefijo
                     if (existe == false)
@@ -55,7 +55,7 @@ public class ControladorFonemas : MonoBehaviour
     }
     
     // Método para comprobar si hay recursos dentro de la carpeta de imágenes del prefijo
-    bool CountResourcesWithPrefix(string prefix)
+    bool HasResourcesWithPrefix(string prefix)
     {
         // Cargar todos los objetos dentro de la carpeta de imágenes del prefijo
         Object[] resources = Resources.LoadAll(resourcesFolder + "Fonemas/" + prefix + "/Imagenes/", typeof(Object));

@@ -220,8 +220,8 @@ public class Controlador_Parejas : MonoBehaviour
                     // Encontrar el GameObject hijo llamado "panelBotones" dentro de la imagen
 
                     Transform panelBotones = parejasAcertadasInstancia.transform.Find("panelBotones");
-                    Transform childObject = panelBotones.transform.Find("BotonGrabar");
-                    Transform childObjectAudio = panelBotones.transform.Find("BotonAudio");
+                    Transform botonGrabar = panelBotones.Find("BotonGrabar");
+                    Transform botonAudio = panelBotones.Find("BotonAudio");
                     Transform panelImagen = parejasAcertadasInstancia.transform.Find("Imagen");
                     // i is the second card of the pair, so its key equals the first card's key and
                     // the image is that word.
@@ -229,10 +229,10 @@ public class Controlador_Parejas : MonoBehaviour
                      panelImagen.gameObject.GetComponent<SpriteRenderer>().sprite = Sprite.Create(textureImagen, new Rect(0.0f, 0.0f, 500, 500), new Vector2(0.5f, 0.5f));
 
                     // Comprobar si se encontró el hijo
-                    if (childObject != null)
+                    if (botonGrabar != null)
                     {
-                        childObject.gameObject.GetComponentInChildren<FuncionBoton_Parejas>().controladorParejas = this.GetComponent<Controlador_Parejas>();
-                        childObjectAudio.gameObject.GetComponentInChildren<FuncionBoton_Parejas>().controladorParejas = this.GetComponent<Controlador_Parejas>();
+                        botonGrabar.gameObject.GetComponentInChildren<FuncionBoton_Parejas>().controladorParejas = this.GetComponent<Controlador_Parejas>();
+                        botonAudio.gameObject.GetComponentInChildren<FuncionBoton_Parejas>().controladorParejas = this.GetComponent<Controlador_Parejas>();
                     }
                     else
                     {

@@ -38,9 +38,7 @@ public class Fondo : MonoBehaviour
         // returns null and GetComponent throws.
         inventario = Instantiate(inventario_prefab);
 
-        Transform g = inventario.transform;
-
-        Transform pausaTransform = g.Find("Pausa");
+        Transform pausaTransform = inventario.transform.Find("Pausa");
         Pausa pausa = pausaTransform.GetComponent<Pausa>();
         // Giving it the background audio lets the pause menu stop and restart the scene music.
         pausa.setAudio(sonidoFondo);
